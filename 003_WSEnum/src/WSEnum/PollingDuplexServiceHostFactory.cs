@@ -11,7 +11,7 @@ namespace WSEnum
 	/// Hosting the monitor service needs this factory so the polling duplex endpoint is added in
 	/// code rather than through configuration.
 	/// </summary>
-	public class PollingDuplexServiceHostFactory : ServiceHostFactoryBase
+	public class PollingDuplexServiceHostFactory : ServiceHostFactory
 	{
 		// Override the CreateServiceHost method.
 		public override ServiceHostBase CreateServiceHost(string constructorString, Uri[] baseAddresses)

@@ -193,11 +193,11 @@ namespace WSEnum
                 uint t = mc + (uint)MAX_CHARS_APPROX_MESSAGE_OVERHEAD;
                 // align down
                 t = ((t / (uint)MIN_CHUNK_SIZE_BYTES) * (uint)MIN_CHUNK_SIZE_BYTES);
-                // Values below 3596 align down to 0 and fault; the fault text gives 4596 as the
+                // Values below 3596 align down to 0 and fault; the fault text gives 3596 as the
                 // lowest value.
                 if (t < MIN_CHUNK_SIZE_BYTES)
                 {
-                    GeneralFault("The lowest supported value for MaxCharacters property is " + (MIN_CHUNK_SIZE_BYTES + MAX_CHARS_APPROX_MESSAGE_OVERHEAD));
+                    GeneralFault("The lowest supported value for MaxCharacters property is " + (MIN_CHUNK_SIZE_BYTES - MAX_CHARS_APPROX_MESSAGE_OVERHEAD));
                 }
 
                 return Math.Min((int)t, MAX_CHUNK_SIZE_BYTES);

@@ -1,5 +1,6 @@
 namespace WSEnumInterfaces_June09 {
     using System;
+    using WSEnumInterfaces;
     
     
     /// <summary>
