@@ -141,7 +141,7 @@ namespace WSEnumFileTransferClient
           // position minus length; a seek happens only when the stream is not already there.
           if (stream.Position != chunkStart)
           {
-            stream.Seek(chunk.position, SeekOrigin.Begin);
+            stream.Seek(chunkStart, SeekOrigin.Begin);
           }
           result = stream.BeginWrite(chunk.Value, 0, chunk.Value.Length, null, null);
         }
