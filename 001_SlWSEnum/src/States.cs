@@ -140,9 +140,89 @@ namespace SlWSEnum
             }
             else
             {
-                Transition(new Retrying());
+                Transition(new Retrying() { Exception = ex });
             }
         }
+    }
+
+    /// <summary>
+    /// Pulls again with the last context after PullRetryWaitMS, up to MaxPullRetryAttempts times;
+    /// a pull that succeeds goes back to Pulling, and the last failure ends in ErroredOut.
+    /// </summary>
+    class Retrying : Pulling
+    {
+        internal Exception Exception;
+        private int _retryCount;
+
+        internal override void Enter()
+        {
+            OnError(Exception);
+        }
+
+        internal override EnumStatus Status
+        {
+            get { return EnumStatus.Retrying; }
+        }
+
+        internal override void OnPullDone()
+        {
+            Transition(new Pulling());
+        }
+
+        internal override void OnError(Exception ex)
+        {
+            Exception = ex;
+            _retryCount++;
+            if (_retryCount <= Owner.MaxPullRetryAttempts)
+            {
+                Thread.Sleep(Owner.PullRetryWaitMS);
+                Owner.DoPull();
+            }
+            else
+            {
+                Transition(new ErroredOut() { Exception = ex });
+            }
+        }
+    }
+
+    /// <summary>
+    /// Reports ErroredOut while still the current state, so EndAction can read LastError.
+    /// </summary>
+    class ErroredOut : State
+    {
+        internal Exception Exception;
+
+        internal override void Enter()
+        {
+            Owner.DoEndAction(EnumerationResult.ErroredOut);
+        }
+
+        internal override EnumStatus Status
+        {
+            get { return EnumStatus.Error; }
+        }
+
+        internal override void OnAbort() { }
+    }
+
+    /// <summary>
+    /// The work is over: the proxy is closed and nothing more is called.
+    /// </summary>
+    class Done : State
+    {
+        internal override void Enter()
+        {
+            Owner.CloseProxy();
+        }
+
+        internal override EnumStatus Status
+        {
+            get { return EnumStatus.Completed; }
+        }
+
+        internal override void OnAbort() { }
+
+        internal override void OnEndActionDone() { }
     }
 
     /// <summary>
