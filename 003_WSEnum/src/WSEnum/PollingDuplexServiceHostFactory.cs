@@ -16,6 +16,11 @@ namespace WSEnum
 		// Override the CreateServiceHost method.
 		public override ServiceHostBase CreateServiceHost(string constructorString, Uri[] baseAddresses)
 		{
+			// Mono's .svc handler can hand this factory the site's other services too.
+			if (constructorString != typeof(MonitorProvider).FullName)
+			{
+				return CreateServiceHost(GetType().Assembly.GetType(constructorString, true), baseAddresses);
+			}
 			// Create the custom ServiceHost.
 			return new PollingDuplexSimplexServiceHost(baseAddresses);
 		}
