@@ -11,22 +11,6 @@ using WSEnumMonitorClient.MonitorSvc;
 
 namespace WSEnumMonitorClient
 {
-	/// <summary>
-	/// Equality is by Key alone, so Except and Intersect treat two states of one transfer as the
-	/// same item. Key must not be null, or GetHashCode throws.
-	/// </summary>
-	public class TransferStateComparer : IEqualityComparer<MonitorSvc.TransferState>
-	{
-		public bool Equals(MonitorSvc.TransferState x, MonitorSvc.TransferState y)
-		{
-			return x.Key == y.Key;
-		}
-		public int GetHashCode(MonitorSvc.TransferState ts)
-		{ 
-			return ts.Key.GetHashCode(); 
-		}
-	}
-
 	public partial class App : Application
 	{
 		MonitorProviderClient _proxy = null;

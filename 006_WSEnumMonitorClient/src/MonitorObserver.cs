@@ -93,7 +93,7 @@ namespace WSEnumMonitorClient
 
 			if (null != mEvent.Set)
 			{
-				foreach(MonitorSvc.TransferState t in mEvent.Set)
+				foreach(TransferState t in mEvent.Set)
 				{
 					TransferState xfer = null;
 					if(xferDict.TryGetValue(t.Key, out xfer))
@@ -112,7 +112,7 @@ namespace WSEnumMonitorClient
 
 			if (null != mEvent.Removed)
 			{
-				foreach (MonitorSvc.TransferState t in mEvent.Removed)
+				foreach (TransferState t in mEvent.Removed)
 				{
 					TransferState xfer = null;
 					if(xferDict.TryGetValue(t.Key, out xfer))
