@@ -69,7 +69,8 @@ namespace System.ServiceModel.Channels
 			lastRequest = DateTime.UtcNow;
 			lock (toSend)
 			{
-				if (toSend.Count == 0 && State == CommunicationState.Opened)
+				// A new session waits too: the service may not have opened it yet.
+				if (toSend.Count == 0 && State < CommunicationState.Closing)
 				{
 					Monitor.Wait(toSend, PollingDuplexBindingElement.Milliseconds(timeout));
 				}
