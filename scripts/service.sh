@@ -43,7 +43,7 @@ CONF
   NGINX_PID=$!
   # The first request compiles the site: wait for the service to answer before anything else.
   for i in $(seq 1 90); do
-    if curl -s -m 60 -o /dev/null "http://localhost:$PORT/WSEnum.svc?wsdl"; then
+    if curl -sf -m 60 -o /dev/null "http://localhost:$PORT/WSEnum.svc?wsdl"; then
       echo "WSEnum service on http://localhost:$PORT/"
       return 0
     fi

@@ -178,7 +178,8 @@ namespace WSEnumTestSuite
         public void Renew()
         {
             DateTime expDT = DateTime.UtcNow;
-            expDT = expDT.AddSeconds(30);
+            // 60 seconds: under Mono each Pull takes about 0.1 s, so the 300 pulls below need about 30.
+            expDT = expDT.AddSeconds(60);
             StartFile("alfredWithDescription.zip", expDT);
             DateTime? srvexpdt = GetStatus();
             Assert.IsNotNull(srvexpdt);
