@@ -9,6 +9,7 @@ namespace System.ServiceModel.Channels
 	using System.Collections.Generic;
 	using System.Runtime.Remoting.Messaging;
 	using System.Threading;
+	using System.Threading.Tasks;
 
 	public class PollingDuplexBindingElement : BindingElement
 	{
@@ -44,6 +45,27 @@ namespace System.ServiceModel.Channels
 			return timeout >= TimeSpan.FromDays(1) ? Timeout.Infinite : Math.Max(0, (int)timeout.TotalMilliseconds);
 		}
 
+		/// <summary>
+		/// Runs a wait on a thread of its own. Mono's thread pool runs about one thread per core and
+		/// adds more only slowly, so a wait on a pool thread holds back the work queued behind it,
+		/// such as the service's sends.
+		/// </summary>
+		internal static IAsyncResult BeginWait<T>(Func<T> wait, AsyncCallback callback, object state)
+		{
+			Task<T> task = new Task<T>(s => wait(), state, TaskCreationOptions.LongRunning);
+			if (callback != null)
+			{
+				task.ContinueWith(t => callback(t), TaskContinuationOptions.ExecuteSynchronously);
+			}
+			task.Start();
+			return task;
+		}
+
+		internal static T EndWait<T>(IAsyncResult result)
+		{
+			return ((Task<T>)result).GetAwaiter().GetResult();
+		}
+
 		internal static Delegate Call(IAsyncResult result)
 		{
 			return (Delegate)((AsyncResult)result).AsyncDelegate;
@@ -60,14 +82,12 @@ namespace System.ServiceModel.Channels
 		readonly IChannelListener<IReplyChannel> inner;
 		readonly Dictionary<string, PollingDuplexSessionChannel> sessions = new Dictionary<string, PollingDuplexSessionChannel>();
 		readonly Queue<PollingDuplexSessionChannel> newSessions = new Queue<PollingDuplexSessionChannel>();
-		readonly Func<TimeSpan, IDuplexSessionChannel> accept;
 
 		public PollingDuplexChannelListener(PollingDuplexBindingElement settings, BindingContext context)
 			: base(context.Binding)
 		{
 			this.settings = settings;
 			inner = context.BuildInnerChannelListener<IReplyChannel>();
-			accept = OnAcceptChannel;
 		}
 
 		public override Uri Uri
@@ -83,8 +103,6 @@ namespace System.ServiceModel.Channels
 		protected override void OnOpen(TimeSpan timeout)
 		{
 			inner.Open(timeout);
-			// Every waiting poll and receive holds a pool thread.
-			ThreadPool.SetMinThreads(64, 64);
 			new Thread(Pump) { IsBackground = true }.Start();
 		}
 
@@ -107,7 +125,8 @@ namespace System.ServiceModel.Channels
 					RequestContext context;
 					if (channel.TryReceiveRequest(TimeSpan.FromMinutes(1), out context) && context != null)
 					{
-						ThreadPool.QueueUserWorkItem(Handle, context);
+						// A poll waits up to PollTimeout: each request gets a thread of its own.
+						new Thread(Handle) { IsBackground = true }.Start(context);
 					}
 				}
 				catch (Exception)
@@ -185,12 +204,12 @@ namespace System.ServiceModel.Channels
 
 		protected override IAsyncResult OnBeginAcceptChannel(TimeSpan timeout, AsyncCallback callback, object state)
 		{
-			return accept.BeginInvoke(timeout, callback, state);
+			return PollingDuplexBindingElement.BeginWait(() => OnAcceptChannel(timeout), callback, state);
 		}
 
 		protected override IDuplexSessionChannel OnEndAcceptChannel(IAsyncResult result)
 		{
-			return accept.EndInvoke(result);
+			return PollingDuplexBindingElement.EndWait<IDuplexSessionChannel>(result);
 		}
 
 		protected override bool OnWaitForChannel(TimeSpan timeout)

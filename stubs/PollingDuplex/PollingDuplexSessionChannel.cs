@@ -11,8 +11,6 @@ namespace System.ServiceModel.Channels
 	/// </summary>
 	class PollingDuplexSessionChannel : ChannelBase, IDuplexSessionChannel, IDuplexSession
 	{
-		delegate bool TryReceiveCall(TimeSpan timeout, out Message message);
-
 		readonly PollingDuplexChannelListener listener;
 		readonly PollingDuplexBindingElement settings;
 		readonly Queue<Message> received = new Queue<Message>();
@@ -164,33 +162,38 @@ namespace System.ServiceModel.Channels
 
 		public IAsyncResult BeginReceive(TimeSpan timeout, AsyncCallback callback, object state)
 		{
-			return new Func<TimeSpan, Message>(Receive).BeginInvoke(timeout, callback, state);
+			return PollingDuplexBindingElement.BeginWait(() => Receive(timeout), callback, state);
 		}
 
 		public Message EndReceive(IAsyncResult result)
 		{
-			return ((Func<TimeSpan, Message>)PollingDuplexBindingElement.Call(result)).EndInvoke(result);
+			return PollingDuplexBindingElement.EndWait<Message>(result);
 		}
 
 		public IAsyncResult BeginTryReceive(TimeSpan timeout, AsyncCallback callback, object state)
 		{
-			Message message;
-			return new TryReceiveCall(TryReceive).BeginInvoke(timeout, out message, callback, state);
+			return PollingDuplexBindingElement.BeginWait(() =>
+			{
+				Message message;
+				TryReceive(timeout, out message);
+				return message;
+			}, callback, state);
 		}
 
 		public bool EndTryReceive(IAsyncResult result, out Message message)
 		{
-			return ((TryReceiveCall)PollingDuplexBindingElement.Call(result)).EndInvoke(out message, result);
+			message = PollingDuplexBindingElement.EndWait<Message>(result);
+			return message != null;
 		}
 
 		public IAsyncResult BeginWaitForMessage(TimeSpan timeout, AsyncCallback callback, object state)
 		{
-			return new Func<TimeSpan, bool>(WaitForMessage).BeginInvoke(timeout, callback, state);
+			return PollingDuplexBindingElement.BeginWait(() => WaitForMessage(timeout), callback, state);
 		}
 
 		public bool EndWaitForMessage(IAsyncResult result)
 		{
-			return ((Func<TimeSpan, bool>)PollingDuplexBindingElement.Call(result)).EndInvoke(result);
+			return PollingDuplexBindingElement.EndWait<bool>(result);
 		}
 
 		public void CloseOutputSession()
