@@ -210,7 +210,10 @@ namespace SlWSEnum
             if (dlResult.GetValueOrDefault() && dlResult.HasValue)
             {
                 // The stream stays open across asynchronous pulls and is closed only in EndAction.
-                _writeStream = sfd.OpenFile();
+                // Each download's actions keep their own stream, as a canceled client may still end
+                // after the next download has started.
+                var writeStream = sfd.OpenFile();
+                _writeStream = writeStream;
 
                 var settings = new Settings<WsEnumSvc.FileChunkType>()
                     {
@@ -239,20 +242,26 @@ namespace SlWSEnum
                             var newPos = receivedChunk.position - receivedChunk.Value.Length;
                             // Seek only when a retried or out-of-order chunk does not follow the
                             // current write point.
-                            if (_writeStream.CanSeek && _writeStream.Position != newPos)
+                            if (writeStream.CanSeek && writeStream.Position != newPos)
                             {
-                                _writeStream.Seek(newPos, SeekOrigin.Begin);
+                                writeStream.Seek(newPos, SeekOrigin.Begin);
                             }
-                            _writeStream.Write(receivedChunk.Value, 0, receivedChunk.Value.Length);
-                            //always update the final position, as _writeStream.Position may be changed by a previous Seek
-                            CurrentPosition = _writeStream.Position;
+                            writeStream.Write(receivedChunk.Value, 0, receivedChunk.Value.Length);
+                            //always update the final position, as writeStream.Position may be changed by a previous Seek
+                            CurrentPosition = writeStream.Position;
                         },
                         
                         EndAction = (EnumerationResult enumResult) =>
                         {
                             // Closing first makes the saved file complete before the status is
                             // shown, whatever the result.
-                            _writeStream.Close();
+                            writeStream.Close();
+                            // A canceled download that ends after the next one started leaves the
+                            // control to that one.
+                            if (_writeStream != writeStream)
+                            {
+                                return;
+                            }
                             IsDownloading = false;
                             ButtonLabel = LBL_DOWNLOAD;
                             switch (enumResult)
@@ -276,9 +285,10 @@ namespace SlWSEnum
                 _client = new WSEnumClient<WsEnumSvc.FileChunkType>(settings);
                 // Subscribed before Start so the first status change is seen.
                 _client.PropertyChanged += new PropertyChangedEventHandler(EnumClient_PropertyChanged);
-                // Resets the bar from a previous download; CurrentPosition itself is not reset
-                // here.
+                // Resets the bar and the error background from a previous download;
+                // CurrentPosition itself is not reset here.
                 DownloadPb.Value = 0;
+                FileDownloadRoot.Background = null;
                 _client.Start();
                 IsDownloading = true;
                 ButtonLabel = LBL_CANCEL;

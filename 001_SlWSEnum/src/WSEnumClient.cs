@@ -171,7 +171,8 @@ namespace SlWSEnum
                     Proxy.CloseAsync();
                     for (int i = 0; i < 5; i++)
                     {
-                        if (IsProxyNullClosedOrFaulted)
+                        // A proxy still Closing has not finished: only Closed or Faulted ends the wait.
+                        if (_proxy.State == CommunicationState.Closed || _proxy.State == CommunicationState.Faulted)
                         {
                             break;
                         }
@@ -182,9 +183,9 @@ namespace SlWSEnum
                         }
                     }
 
-                    if (!IsProxyNullClosedOrFaulted)
+                    if (_proxy.State != CommunicationState.Closed && _proxy.State != CommunicationState.Faulted)
                     {
-                        Proxy.Abort();
+                        _proxy.Abort();
                     }
                 }
                 catch
