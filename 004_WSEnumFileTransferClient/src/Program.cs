@@ -111,60 +111,67 @@ namespace WSEnumFileTransferClient
 
       EnumerationContextType context = enumResponse.EnumerationContext;
       object test = null;
-      do
+      // The stream is closed whatever a pull, cast or write throws.
+      try
       {
-        Pull pullData = new Pull();
-        // Asks the server to cap each pull response at this many characters, which bounds the
-        // chunk data per round trip.
-        pullData.MaxCharacters = "2000000";
-        pullData.EnumerationContext = context;
-
-        PullResponse pullResponse = proxy.PullOp(pullData);
-        foreach (object item in pullResponse.Items.Items)
+        do
         {
-          FileChunkType chunk = (FileChunkType)item;
-          Console.WriteLine("Received chunk size={0}",
-            chunk.Value.Length);
+          Pull pullData = new Pull();
+          // Asks the server to cap each pull response at this many characters, which bounds the
+          // chunk data per round trip.
+          pullData.MaxCharacters = "2000000";
+          pullData.EnumerationContext = context;
 
-          // Only one asynchronous write is outstanding at a time: the previous one must finish
-          // before the stream position is read or moved, or chunks could interleave.
-          if (result != null)
+          PullResponse pullResponse = proxy.PullOp(pullData);
+          foreach (object item in pullResponse.Items.Items)
           {
-            result.AsyncWaitHandle.WaitOne();
-            stream.EndWrite(result);
+            FileChunkType chunk = (FileChunkType)item;
+            Console.WriteLine("Received chunk size={0}",
+              chunk.Value.Length);
+
+            // Only one asynchronous write is outstanding at a time: the previous one must finish
+            // before the stream position is read or moved, or chunks could interleave.
+            if (result != null)
+            {
+              result.AsyncWaitHandle.WaitOne();
+              stream.EndWrite(result);
+            }
+
+            // We may have uesd different LINQ over Data techniques so we have to
+            // position our filestream accordingly.
+            long chunkStart = chunk.position - chunk.Value.Length;
+            // The server's position is taken as the offset just past this chunk, so its start is
+            // position minus length; a seek happens only when the stream is not already there.
+            if (stream.Position != chunkStart)
+            {
+              stream.Seek(chunkStart, SeekOrigin.Begin);
+            }
+            result = stream.BeginWrite(chunk.Value, 0, chunk.Value.Length, null, null);
           }
 
-          // We may have uesd different LINQ over Data techniques so we have to
-          // position our filestream accordingly.
-          long chunkStart = chunk.position - chunk.Value.Length;
-          // The server's position is taken as the offset just past this chunk, so its start is
-          // position minus length; a seek happens only when the stream is not already there.
-          if (stream.Position != chunkStart)
+          // If this key is null then we move through the loop
+          // until it has a value. At that point we cycle again
+          // through the loop.
+          if (pullResponse.EnumerationContext != null)
           {
-            stream.Seek(chunkStart, SeekOrigin.Begin);
+            context = pullResponse.EnumerationContext;
           }
-          result = stream.BeginWrite(chunk.Value, 0, chunk.Value.Length, null, null);
-        }
+          test = pullResponse.EndOfSequence;
 
-        // If this key is null then we move through the loop
-        // until it has a value. At that point we cycle again
-        // through the loop.
-        if (pullResponse.EnumerationContext != null)
+        } while (test == null);
+
+        // The last chunk's write is still pending after the loop; it must complete before the stream
+        // is closed.
+        if (result != null)
         {
-          context = pullResponse.EnumerationContext;
+          result.AsyncWaitHandle.WaitOne();
+          stream.EndWrite(result);
         }
-        test = pullResponse.EndOfSequence;
-
-      } while (test == null);
-
-      // The last chunk's write is still pending after the loop; it must complete before the stream
-      // is closed.
-      if (result != null)
-      {
-        result.AsyncWaitHandle.WaitOne();
-        stream.EndWrite(result);
       }
-      stream.Close();
+      finally
+      {
+        stream.Close();
+      }
 
       Release release = new Release();
       release.EnumerationContext = context;
@@ -202,18 +209,24 @@ namespace WSEnumFileTransferClient
 
       while (info.KeyChar != 'q')
       {
+        DataSourceClient proxy = null;
         try
         {
           // A new proxy is built on every retry from the "WSEnumDefault" endpoint configuration.
-          DataSourceClient proxy = new DataSourceClient("WSEnumDefault");
+          proxy = new DataSourceClient("WSEnumDefault");
           List<string> fileList = GetFiles(proxy);
           foreach (string file in fileList)
           {
             GetFile(proxy, file);
           }
+          proxy.Close();
         }
         catch (Exception ex)
         {
+          if (proxy != null)
+          {
+            proxy.Abort();
+          }
           Console.WriteLine(ex.Message);
           Console.WriteLine(ex.StackTrace);
         }
