@@ -67,12 +67,14 @@ namespace WSEnumMonitorClient
 				Deployment.Current.Dispatcher.BeginInvoke(() =>
 					{
 						var me = e.me;
+						// An event that carries only removals has no Set.
+						var set = me.Set ?? Enumerable.Empty<MonitorSvc.TransferState>();
 
 						// Known transfers are updated in place, so their grid rows keep their
 						// identity.
 						var matched = 
 							from t1 in Transfers
-							join t2 in me.Set
+							join t2 in set
 							on t1.Key equals t2.Key
 							select new { t1, t2 };
 
@@ -86,7 +88,7 @@ namespace WSEnumMonitorClient
 						// ToList materializes the result before adding, since Except reads
 						// Transfers lazily. Except also yields each Key once, so a duplicated Key
 						// in Set adds one row.
-						var newItems = me.Set.Except(Transfers, new TransferStateComparer()).ToList();
+						var newItems = set.Except(Transfers, new TransferStateComparer()).ToList();
 						foreach (var t in newItems)
 						{
 							Transfers.Add(t);

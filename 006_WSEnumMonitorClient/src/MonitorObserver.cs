@@ -22,6 +22,7 @@ namespace WSEnumMonitorClient
 		private readonly Dispatcher owner = null;
 		private readonly AutoResetEvent waitObject = new AutoResetEvent(false);
 		private IDuplexSessionChannel channel = null; 
+		private RegisteredWaitHandle receiveWait = null;
 		private readonly TransferStateList _xferStateList = new TransferStateList();
 
 		public TransferStateList TransferStateList { get { return _xferStateList; } }
@@ -54,13 +55,16 @@ namespace WSEnumMonitorClient
 			// With executeOnlyOnce false and no timeout, each Set on waitObject starts exactly one
 			// Receive. CompleteReceive sets it again, so only one receive is outstanding at a
 			// time.
-			ThreadPool.RegisterWaitForSingleObject(waitObject, (e, x) => { Receive(channel, this.CompleteReceive); }, null, -1, false);
+			receiveWait = ThreadPool.RegisterWaitForSingleObject(waitObject, (e, x) => { Receive(channel, this.CompleteReceive); }, null, -1, false);
 			// Starts the first receive. Until this Set, no message is read.
 			waitObject.Set();
 		}
 
 
-		private static readonly Action<ICommunicationObject> Open = ico => ico.BeginOpen(iar => ico.EndOpen(iar), ico);
+		/// <summary>
+		/// Returns once the open has finished, as the factory and channel are used right after.
+		/// </summary>
+		private static readonly Action<ICommunicationObject> Open = ico => ico.EndOpen(ico.BeginOpen(null, ico));
 		
 		private static readonly Action<IDuplexSessionChannel, Message> Send = (idc, msg) => idc.BeginSend(msg, iar => idc.EndSend(iar), idc);
 		
@@ -72,6 +76,12 @@ namespace WSEnumMonitorClient
 
 		void CompleteReceive(Message message)
 		{
+			// A null message means the service closed the session: no further receive is started.
+			if (null == message)
+			{
+				receiveWait.Unregister(null);
+				return;
+			}
 			var mEvent = message.GetBody<MonitorEvent>();
 			Action<MonitorEvent> update = UpdateMonitorList;
 			// Must be marshalled, because UpdateMonitorList throws unless it runs on the owner's
