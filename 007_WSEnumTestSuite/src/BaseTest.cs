@@ -38,6 +38,13 @@ namespace WSEnumTestSuite
             _proxy = new DataSourceClient("WSEnumDefault");
         }
 
+        [TestCleanup()]
+        public void TestCleanup()
+        {
+            // Aborted rather than closed, as a test may leave the channel faulted.
+            _proxy.Abort();
+        }
+
         protected void Release()
         {
             // Sends the current context as stored, so call it only after a StartFile or Start has

@@ -142,8 +142,6 @@ namespace WSEnumTestSuite
         }
 
         [TestMethod]
-        /* Unfortunately, there is no way to see that the expected exception is being thrown from the test
-         */
         public void ExpiryDateTimeNegative()
         {
             DateTime expDT = DateTime.UtcNow;
@@ -153,9 +151,14 @@ namespace WSEnumTestSuite
             Assert.IsNotNull(srvexpdt);
             TimeSpan ts = expDT.Subtract(srvexpdt.Value);
             Assert.IsTrue(ts < new TimeSpan(0, 0, 1));
-            // Waits 61 seconds, one past the one-minute expiry, so the next Pull is expected to
-            // fault.
+            // Waits past the one-minute expiry until the service's sweep, every 10 seconds, has
+            // expired the transfer (GetStatus then gives no expiry), so the next Pull is expected
+            // to fault.
             System.Threading.Thread.Sleep(61000);
+            for (int i = 0; i < 30 && GetStatus() != null; i++)
+            {
+                System.Threading.Thread.Sleep(500);
+            }
             try
             {
                 PullChunks(null,
@@ -163,11 +166,10 @@ namespace WSEnumTestSuite
                    {
                    }
                 );
+                Assert.Fail("A Pull after the expiry must fault");
             }
             catch (FaultException ex)
             {
-                // If no fault is thrown the test still passes, since nothing asserts that the
-                // catch block ran.
                 Assert.AreEqual("File transfer has expired", ex.Message);
             }
             Release();
@@ -187,9 +189,8 @@ namespace WSEnumTestSuite
             Assert.IsTrue(ts < new TimeSpan(0, 0, 1));
             // The argument is in milliseconds, so this pause is 15 ms.
             System.Threading.Thread.Sleep(15);
-            // This single-argument constructor takes ticks, so this is 30 ticks (3 microseconds),
-            // not 30 seconds.
-            TimeSpan renewTs = new TimeSpan(30);
+            // A 30-second renewal, long enough that an expiry left as it was fails the check below.
+            TimeSpan renewTs = new TimeSpan(0, 0, 30);
             DateTime? newDT = this.Renew(renewTs);
             Assert.IsNotNull(newDT);
             // The expected new expiry is the old expiry plus the renewal; ten seconds of

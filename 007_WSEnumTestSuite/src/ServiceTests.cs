@@ -5,7 +5,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
-using System.Threading;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using WSEnumInterfaces;
 
@@ -76,20 +75,6 @@ namespace WSEnumTestSuite
             op.MaxCharacters = "3596";
             Assert.AreEqual(4096, ((FileChunkType)_proxy.PullOp(op).Items.Items[0]).Value.Length);
             Release();
-        }
-
-        [TestMethod]
-        public void ExpiredTransferIsRefusedOnTheNextPullAfterTheSweep()
-        {
-            StartFile("alfredPops.zip", TimeSpan.FromSeconds(1));
-            // The sweep runs every 10 seconds; once it has expired the transfer, GetStatus gives no
-            // expiry.
-            for (int i = 0; i < 30 && GetStatus() != null; i++)
-            {
-                Thread.Sleep(500);
-            }
-            FaultException ex = Assert.ThrowsException<FaultException>(() => _proxy.PullOp(new Pull { EnumerationContext = _currentContext }));
-            Assert.AreEqual("File transfer has expired", ex.Message);
         }
 
         /// <summary>
