@@ -137,11 +137,16 @@ namespace WSEnum
 		/// </summary>
 		internal void CloseTransfer(string key)
 		{
-			if (_fileStates.Contains(key))
+			// Under the collection's lock, so a sweep cannot remove the entry between the check and
+			// the lookup.
+			lock (_fileStates.SyncRoot)
 			{
-				FileTransferState fts = _fileStates[key];
-				fts.Close();
-				OnTranferStateChanged(fts);
+				if (_fileStates.Contains(key))
+				{
+					FileTransferState fts = _fileStates[key];
+					fts.Close();
+					OnTranferStateChanged(fts);
+				}
 			}
 		}
 
@@ -151,12 +156,16 @@ namespace WSEnum
 		internal DateTime? GetStatus(string key)
 		{
 			DateTime? expires = null;
-			if (_fileStates.Contains(key))
+			// Under the collection's lock, as in CloseTransfer.
+			lock (_fileStates.SyncRoot)
 			{
-				FileTransferState fts = _fileStates[key];
-				if (fts.IsOpenForTransfer)
+				if (_fileStates.Contains(key))
 				{
-					expires = fts.Expires;
+					FileTransferState fts = _fileStates[key];
+					if (fts.IsOpenForTransfer)
+					{
+						expires = fts.Expires;
+					}
 				}
 			}
 			return expires;

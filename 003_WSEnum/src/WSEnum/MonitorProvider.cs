@@ -21,6 +21,11 @@ namespace WSEnum
 			// initial state.
 			InitialReply();
 			MonitorBroker.Current.Updated += Current_Updated;
+			// A client that faulted before the subscription above is unsubscribed here.
+			if (_client == null)
+			{
+				MonitorBroker.Current.Updated -= Current_Updated;
+			}
 		}
 
 		private void InitialReply()
@@ -32,9 +37,11 @@ namespace WSEnum
 
 		private void Current_Updated(object sender, MonitorEventArgs e)
 		{
-			if (_client != null)
+			// Read once, as a fault on another thread can drop the client at any time.
+			MonitorConsumer client = _client;
+			if (client != null)
 			{
-				_client.Send(e.MonitorEvent);
+				client.Send(e.MonitorEvent);
 			}
 		}
 

@@ -129,7 +129,7 @@ namespace WSEnum
             resp.EnumerateResponse.EnumerationContext = new EnumerationContextType();
 
             // validate that the filter dialect is right
-            if (request.Enumerate.Filter.Dialect != "urn:wsenum/fileTransfer")
+            if (request.Enumerate.Filter == null || request.Enumerate.Filter.Dialect != "urn:wsenum/fileTransfer")
             {                
                 UnsupportedFilterException();
             }
@@ -190,7 +190,7 @@ namespace WSEnum
             if (uint.TryParse(requestSizeString, out mc))
             {
                 // add the approx size of msg overhead
-                uint t = mc + (uint)MAX_CHARS_APPROX_MESSAGE_OVERHEAD;
+                ulong t = (ulong)mc + (uint)MAX_CHARS_APPROX_MESSAGE_OVERHEAD;
                 // align down
                 t = ((t / (uint)MIN_CHUNK_SIZE_BYTES) * (uint)MIN_CHUNK_SIZE_BYTES);
                 // Values below 3596 align down to 0 and fault; the fault text gives 3596 as the
@@ -200,7 +200,7 @@ namespace WSEnum
                     GeneralFault("The lowest supported value for MaxCharacters property is " + (MIN_CHUNK_SIZE_BYTES - MAX_CHARS_APPROX_MESSAGE_OVERHEAD));
                 }
 
-                return Math.Min((int)t, MAX_CHUNK_SIZE_BYTES);
+                return (int)Math.Min(t, (ulong)MAX_CHUNK_SIZE_BYTES);
             }
             return DEFAULT_CHUNK_SIZE_BYTES;
         }

@@ -143,8 +143,9 @@ namespace WSEnumMonitoring
 					foreach (TransferState ts in e.MonitorEvent.Set)
 					{
 						// Keyed by transfer, so several changes within one second collapse to the
-						// latest state.
-						_updatedTransfers[ts.Key] = ts;
+						// latest state; a transfer removed within the same second stays removed.
+						if (!_removedTransfers.ContainsKey(ts.Key))
+							_updatedTransfers[ts.Key] = ts;
 					}
 				}
 				if (e.MonitorEvent.Removed != null)
@@ -152,6 +153,7 @@ namespace WSEnumMonitoring
 					foreach (TransferState ts in e.MonitorEvent.Removed)
 					{
 						_removedTransfers[ts.Key] = ts;
+						_updatedTransfers.Remove(ts.Key);
 					}
 				}
 			}
