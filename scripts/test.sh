@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds everything, starts the service on loopback with the test suite's files in App_Data, runs
-# the 007 suite against it and stops the service; exits non-zero when a test fails.
+# WSEnumTestSuite against it and stops the service; exits non-zero when a test fails.
 . "$(dirname "${BASH_SOURCE[0]}")/service.sh"
 build || exit 1
 # WSEnumMonitorClient is Silverlight code: its data and service classes are only checked to compile together.
@@ -10,4 +10,4 @@ head -c 12722 /dev/urandom > "$SITE/App_Data/alfredPops.zip"
 head -c 2458319 /dev/urandom > "$SITE/App_Data/alfredWithDescription.zip"
 trap stop_service EXIT
 start_service || exit 1
-dotnet test "$ROOT/007_WSEnumTestSuite/WSEnumTestSuite.csproj" --no-build -nologo "$@"
+dotnet test "$ROOT/WSEnumTestSuite/WSEnumTestSuite.csproj" --no-build -nologo "$@"
