@@ -1,9 +1,9 @@
 #!/usr/bin/env bash
-# Builds the solution and serves the WSEnum site (003_WSEnum/src/WSEnum) on http://localhost:$PORT/
+# Builds the solution and serves the WSEnum site (WSEnum/) on http://localhost:$PORT/
 # (8080 unless set) through nginx and fastcgi-mono-server4, in the foreground until Ctrl-C.
 # Sourced, it only defines build, start_service and stop_service.
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
-SITE="$ROOT/003_WSEnum/src/WSEnum"
+SITE="$ROOT/WSEnum"
 PORT=${PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9000}
 
