@@ -25,7 +25,7 @@ namespace WSEnum
         /// <summary>
         /// Chunk sizes are aligned down to a multiple of this value (4096).
         /// </summary>
-        public const int MIN_CHUNK_SIZE_BYTES = 8192 / 2;
+        public const int MIN_CHUNK_SIZE_BYTES = DEFAULT_CHUNK_SIZE_BYTES / 2;
 
         public const int MAX_CHUNK_SIZE_BYTES = 1998848;
 
@@ -190,9 +190,9 @@ namespace WSEnum
             if (uint.TryParse(requestSizeString, out mc))
             {
                 // add the approx size of msg overhead
-                ulong t = (ulong)mc + (uint)MAX_CHARS_APPROX_MESSAGE_OVERHEAD;
+                ulong t = (ulong)mc + MAX_CHARS_APPROX_MESSAGE_OVERHEAD;
                 // align down
-                t = ((t / (uint)MIN_CHUNK_SIZE_BYTES) * (uint)MIN_CHUNK_SIZE_BYTES);
+                t = ((t / MIN_CHUNK_SIZE_BYTES) * MIN_CHUNK_SIZE_BYTES);
                 // Values below 3596 align down to 0 and fault; the fault text gives 3596 as the
                 // lowest value.
                 if (t < MIN_CHUNK_SIZE_BYTES)
@@ -200,7 +200,7 @@ namespace WSEnum
                     GeneralFault("The lowest supported value for MaxCharacters property is " + (MIN_CHUNK_SIZE_BYTES - MAX_CHARS_APPROX_MESSAGE_OVERHEAD));
                 }
 
-                return (int)Math.Min(t, (ulong)MAX_CHUNK_SIZE_BYTES);
+                return (int)Math.Min(t, MAX_CHUNK_SIZE_BYTES);
             }
             return DEFAULT_CHUNK_SIZE_BYTES;
         }
