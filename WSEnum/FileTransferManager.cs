@@ -94,7 +94,7 @@ namespace WSEnum
 			FileTransferState newState = new FileTransferState(key, fi, expires);
 			// A fresh GUID key keeps the add from hitting a duplicate-key exception.
 			_fileStates.Add(newState);
-			OnTranferStateChanged(newState);
+			OnTransferStateChanged(newState);
 			return key;
 		}
 
@@ -102,7 +102,7 @@ namespace WSEnum
 		{
 			FileTransferState fts = GetTransfer(key);
 			byte[] data = fts.NextChunk(maxSize, ref position, out atEnd);
-			OnTranferStateChanged(fts);
+			OnTransferStateChanged(fts);
 			return data;
 		}
 
@@ -128,7 +128,7 @@ namespace WSEnum
 			FileTransferState fts = GetTransfer(key);
 			// A null timespan throws InvalidOperationException here.
 			fts.Renew(timespan.Value);
-			OnTranferStateChanged(fts);
+			OnTransferStateChanged(fts);
 			return fts.Expires;
 		}
 
@@ -145,7 +145,7 @@ namespace WSEnum
 				{
 					FileTransferState fts = _fileStates[key];
 					fts.Close();
-					OnTranferStateChanged(fts);
+					OnTransferStateChanged(fts);
 				}
 			}
 		}
@@ -298,7 +298,7 @@ namespace WSEnum
 		/// <summary>
 		/// Wraps one state as a Set-only event; Removed stays null, which RecordEvent allows.
 		/// </summary>
-		protected void OnTranferStateChanged(FileTransferState ft)
+		protected void OnTransferStateChanged(FileTransferState ft)
 		{
 			if (Updated != null)
 			{
@@ -312,17 +312,17 @@ namespace WSEnum
 		{
 			if (Updated != null)
 			{
-				var removedTranfers = new List<TransferState>();
+				var removedTransfers = new List<TransferState>();
 				var updatedTransfers = new List<TransferState>();
 				foreach (FileTransferState ft in removeList)
 				{
-					removedTranfers.Add(ToTransferState(ft));
+					removedTransfers.Add(ToTransferState(ft));
 				}
 				foreach (FileTransferState ft in updatedList)
 				{
 					updatedTransfers.Add(ToTransferState(ft));
 				}
-				var me = new MonitorEvent { Set = updatedTransfers.ToArray(), Removed=removedTranfers.ToArray()};
+				var me = new MonitorEvent { Set = updatedTransfers.ToArray(), Removed=removedTransfers.ToArray()};
 				OnMonitorEvent(me);
 			}
 		}

@@ -33,17 +33,17 @@ namespace WSEnum
         /// Resolved lazily from FileTransferManager.Current on first use and cached for the life of
         /// this instance.
         /// </summary>
-        private FileTransferManager _ftManger = null;
+        private FileTransferManager _ftManager = null;
 
-        public FileTransferManager FtManger
+        public FileTransferManager FtManager
         {
             get
             {
-                if (_ftManger == null)
+                if (_ftManager == null)
                 {
-                    _ftManger = FileTransferManager.Current;
+                    _ftManager = FileTransferManager.Current;
                 }
-                return _ftManger;
+                return _ftManager;
             }
         }
 
@@ -94,7 +94,7 @@ namespace WSEnum
         {
             ItemListType itl = new ItemListType();
 
-            List<FileInfo> matchingFiles = FtManger.ListFiles();
+            List<FileInfo> matchingFiles = FtManager.ListFiles();
 
             List<FileType> fileList = new List<FileType>();
             foreach (FileInfo fi in matchingFiles)
@@ -134,16 +134,16 @@ namespace WSEnum
                 UnsupportedFilterException();
             }
 
-            FileTransferFilterType fxferFileter = request.Enumerate.Filter.FileTransferFilter;
+            FileTransferFilterType fxferFilter = request.Enumerate.Filter.FileTransferFilter;
 
-            if (fxferFileter == null)
+            if (fxferFilter == null)
             {
                 CannotFilterAsExpected("Filter contents are missing");
             }
 
             // A FileListFilterType selects listing; any other filter must be a FileFilterType
             // naming the file to read.
-            if (fxferFileter.Filter is FileListFilterType)
+            if (fxferFilter.Filter is FileListFilterType)
             {
                 FileTransferEnumContextType ctxResponse = new FileTransferEnumContextType();
                 ctxResponse.Context = new FileListContextType();
@@ -151,7 +151,7 @@ namespace WSEnum
             }
             else
             {
-                FileFilterType filter = fxferFileter.Filter as FileFilterType;
+                FileFilterType filter = fxferFilter.Filter as FileFilterType;
                 if (filter == null)
                 {
                     CannotFilterAsExpected("file filter not specified correctly");
@@ -162,7 +162,7 @@ namespace WSEnum
                 ctxResponse.Context = byteCtx;
 
                 // create a read channel for the request
-                string cId = FtManger.CreateTransfer(filter.FileName, ParseExpiration(request.Enumerate.Expires));
+                string cId = FtManager.CreateTransfer(filter.FileName, ParseExpiration(request.Enumerate.Expires));
 
                 byteCtx.ctxId = cId; // not for list
                 byteCtx.p = 0;
@@ -281,7 +281,7 @@ namespace WSEnum
 
                     // NextChunk updates position through the ref argument and reports end of file
                     // through eof.
-                    byte[] tempChunk = FtManger.NextChunk(enumCtxId, roundedChunkSize, ref position, out eof);
+                    byte[] tempChunk = FtManager.NextChunk(enumCtxId, roundedChunkSize, ref position, out eof);
                     // The updated position is stored in the client's context object, which the
                     // next branch echoes back.
                     byteCtx.p = position;
@@ -357,7 +357,7 @@ namespace WSEnum
             DateTime newExpiry = DateTime.MinValue;
             try
             {                
-                newExpiry = FtManger.Renew(byteCtx.ctxId, ParseExpiration(request.Renew.Expires));
+                newExpiry = FtManager.Renew(byteCtx.ctxId, ParseExpiration(request.Renew.Expires));
             }
             catch (TransferStateNotFound tsnfEx)
             {
@@ -429,7 +429,7 @@ namespace WSEnum
                 ByteFileContextType byteCtx = ctx.FileTransferEnumContext.Context as ByteFileContextType;
                 if (byteCtx != null)
                 {
-                    DateTime? exp = FtManger.GetStatus(byteCtx.ctxId);
+                    DateTime? exp = FtManager.GetStatus(byteCtx.ctxId);
                     if (exp != null)
                     {
                         resp.GetStatusResponse.Expires = System.Xml.XmlConvert.ToString(exp.Value, System.Xml.XmlDateTimeSerializationMode.Utc);
@@ -455,7 +455,7 @@ namespace WSEnum
                 ByteFileContextType byteCtx = request.Release.EnumerationContext.FileTransferEnumContext.Context as ByteFileContextType;
                 if (byteCtx != null)
                 {
-                    FtManger.CloseTransfer(byteCtx.ctxId);
+                    FtManager.CloseTransfer(byteCtx.ctxId);
                 }
             }
 

@@ -102,8 +102,8 @@ namespace WSEnumMonitoring
 					MonitorEvent me = new MonitorEvent();
 					me.Set = _updatedTransfers.Values.ToArray();
 					me.Removed = _removedTransfers.Values.ToArray();
-					MonitorEventArgs me_evt = new MonitorEventArgs();
-					me_evt.MonitorEvent = me;
+					MonitorEventArgs meArgs = new MonitorEventArgs();
+					meArgs.MonitorEvent = me;
 
 					if (_updated != null)
 					{
@@ -117,7 +117,7 @@ namespace WSEnumMonitoring
 								{
 									// Each handler runs asynchronously so one slow or failing
 									// monitor client cannot block the others or the lock.
-									updatedHandler.BeginInvoke(this, me_evt, null, null);
+									updatedHandler.BeginInvoke(this, meArgs, null, null);
 								}
 								catch (Exception ex)
 								{
