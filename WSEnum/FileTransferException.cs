@@ -6,7 +6,7 @@ namespace WSEnum
 
     #region class FileTransferException
     /// <summary>
-    /// File transfer exception. Used for exceptions particular to FileTransferStateManager
+    /// File transfer exception. Used for exceptions particular to FileTransferManager
     /// </summary>
     public class FileTransferException : Exception
     {

@@ -6,7 +6,7 @@ namespace WSEnum
 
     #region class TransferStateNotFound
     /// <summary>
-    /// Transfer statenot found. Not currently used.
+    /// Transfer state not found: FileTransferManager throws it for a key it does not hold.
     /// </summary>
     public class TransferStateNotFound : FileTransferException
     {
