@@ -283,7 +283,7 @@ namespace WSEnum
 
 		protected TransferState ToTransferState(FileTransferState ft)
 		{
-			TransferState ts = new TransferState()
+			return new TransferState()
 			{
 				Key = ft.Key,
 				FileName = ft.FileName,
@@ -292,7 +292,6 @@ namespace WSEnum
 				Position = ft.CurrentPosition,
 				Status = ft.Status.ToString()
 			};
-			return ts;
 		}
 
 		/// <summary>

@@ -459,9 +459,7 @@ namespace WSEnum
                 }
             }
 
-            ReleaseOpResponse resp = new ReleaseOpResponse();
-
-            return resp;
+            return new ReleaseOpResponse();
         }
 
         #endregion Release Operation
