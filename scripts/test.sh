@@ -3,7 +3,8 @@
 # WSEnumTestSuite against it and stops the service; exits non-zero when a test fails.
 . "$(dirname "${BASH_SOURCE[0]}")/service.sh"
 build || exit 1
-# WSEnumMonitorClient is Silverlight code: its data and service classes are only checked to compile together.
+# WSEnumMonitorClient is Silverlight code: its data and service classes are only checked to compile
+# together.
 (cd "$ROOT/WSEnumMonitorClient" && mcs -target:library -r:System.ServiceModel -r:System.Runtime.Serialization \
   -out:"$(mktemp -d)/WSEnumMonitorClient.dll" MonitorSvc/*.cs TransferState.cs MonitorEvent.cs TransferStateList.cs TransferStateComparer.cs) || exit 1
 head -c 12722 /dev/urandom > "$SITE/App_Data/alfredPops.zip"
